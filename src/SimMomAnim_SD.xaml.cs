@@ -1,0 +1,53 @@
+using QuaviRo;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace QuaviRo
+{
+    public partial class SimMomAnim_SD : System.Windows.Controls.UserControl
+    {
+        SimMomAnimationController animationController;
+        public SimMomAnim_SD()
+        {
+
+            // Both dictionaries must be merged before InitializeComponent so the StaticResource in
+            // the XAML resolves; each new instance merges them again.
+            Application.Current.Resources.MergedDictionaries.Add(
+          Application.LoadComponent(
+            new Uri("/QuaviRo;Component/Resources/Shapes_SD.xaml", UriKind.Relative))
+            as ResourceDictionary);
+            Application.Current.Resources.MergedDictionaries.Add(
+              Application.LoadComponent(new Uri("/QuaviRo;Component/Resources/Movies_SD.xaml", UriKind.Relative))
+              as ResourceDictionary);
+
+            InitializeComponent();
+            // This scenario keeps its inner animation under "ClippingLayer9" instead of the
+            // default container name.
+            animationController = new SimMomAnimationController(SimMomAnimiationControl_SD,"ClippingLayer9");
+        }
+
+
+        public String AnimationState
+        {
+            get { return (String)GetValue(AnimationStateProperty); }
+            set { SetValue(AnimationStateProperty, value); }
+        }
+
+        /// <summary>
+        /// Defaults to "Pause", matching the paused state the controller enters once loaded.
+        /// </summary>
+        public static readonly DependencyProperty AnimationStateProperty =
+            DependencyProperty.Register("AnimationState", typeof(String), typeof(SimMomAnim_SD),
+              new UIPropertyMetadata("Pause", OnAnimationStateChanged));
+        public static void OnAnimationStateChanged(DependencyObject source,
+       DependencyPropertyChangedEventArgs args)
+        {
+            // Registered only on this type, so the cast always succeeds; the change is forwarded
+            // to the controller, which ignores it until loaded.
+            SimMomAnim_SD s = source as SimMomAnim_SD;
+            String sAnimationState = s.AnimationState;
+            s.animationController.AnimationState = sAnimationState;
+        }
+    }
+}
