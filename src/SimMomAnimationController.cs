@@ -78,12 +78,13 @@ namespace QuaviRo
             {
                 var dp = VisualTreeHelper.GetChild(rootObject, i);
                 //found the right object
-                if (rootStoryboard == null)
+                // Non-Canvas nodes, such as the ContentPresenter above the movie, are only recursed into.
+                if (rootStoryboard == null && dp is Canvas)
                 {
                     var pot = dp as Canvas;
                     rootCanvas = pot;
                     // Every child of the canvas is cast to Canvas, so a child of another type
-                    // throws here; a non-Canvas element here leaves pot null and this loop throws.
+                    // throws here.
                     foreach (Canvas cc in rootCanvas.Children)
                     {
                         if (cc.Name == innerAnimationContainerName)
