@@ -153,6 +153,8 @@ namespace QuaviRo
         Storyboard innerStoryboard;
         Storyboard rootStoryboard;
         ContentControl AnimationControl;
+        // Set by Stop: a stopped storyboard ignores Resume, so the next "Start" has to begin it again.
+        bool animationStopped;
         public bool AnimationRunning
         {
             get;
@@ -164,6 +166,7 @@ namespace QuaviRo
             // Seek on the same canvas require.
             rootStoryboard.Begin(rootCanvas,true);
             innerStoryboard.Begin(innerCanvas,true);
+            animationStopped = false;
             AnimationRunning = true;
         }
 
@@ -171,6 +174,7 @@ namespace QuaviRo
         {
             rootStoryboard.Stop(rootCanvas);
             innerStoryboard.Stop(innerCanvas);
+            animationStopped = true;
             AnimationRunning = false;
 
         }
@@ -203,6 +207,8 @@ namespace QuaviRo
             var seekValue = new TimeSpan(0, 0, 0, 15, 800);
             rootStoryboard.Seek(rootCanvas, seekValue, TimeSeekOrigin.BeginTime);
             innerStoryboard.Seek(innerCanvas, seekValue, TimeSeekOrigin.BeginTime);
+            // Seek makes a stopped storyboard active again.
+            animationStopped = false;
             PauseAnimations();
         }
 
@@ -227,7 +233,10 @@ namespace QuaviRo
                 switch (animationState)
                 {
                     case "Start":
-                        ResumeAnimations();
+                        if (animationStopped)
+                            StartAnimations();
+                        else
+                            ResumeAnimations();
                         break;
                     case "Stop":
                         StopAnimations();
