@@ -50,8 +50,7 @@ namespace QuaviRo
             // Registered only on this type, so the cast always succeeds; the change is forwarded
             // to the controller, which ignores it until loaded.
             SimMomAnim_Breech s = source as SimMomAnim_Breech;
-            String sAnimationState = s.AnimationState;
-            s.animationController.AnimationState = sAnimationState;
+            s.animationController.AnimationState = s.AnimationState;
             
         }
 

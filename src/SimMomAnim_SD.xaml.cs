@@ -46,8 +46,7 @@ namespace QuaviRo
             // Registered only on this type, so the cast always succeeds; the change is forwarded
             // to the controller, which ignores it until loaded.
             SimMomAnim_SD s = source as SimMomAnim_SD;
-            String sAnimationState = s.AnimationState;
-            s.animationController.AnimationState = sAnimationState;
+            s.animationController.AnimationState = s.AnimationState;
         }
     }
 }
