@@ -1,11 +1,10 @@
-using QuaviRo;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace QuaviRo
 {
-    public partial class SimMomAnim_Breech : System.Windows.Controls.UserControl
+    public partial class SimMomAnim_Breech : UserControl
     {
         SimMomAnimationController animationController;
 

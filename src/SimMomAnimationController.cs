@@ -1,4 +1,3 @@
-using QuaviRo;
 using System;
 using System.Windows;
 using System.Windows.Controls;
