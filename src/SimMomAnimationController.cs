@@ -80,8 +80,8 @@ namespace QuaviRo
                 // Non-Canvas nodes, such as the ContentPresenter above the movie, are only recursed into.
                 if (rootStoryboard == null && dp is Canvas)
                 {
-                    var pot = dp as Canvas;
-                    rootCanvas = pot;
+                    var canvas = dp as Canvas;
+                    rootCanvas = canvas;
                     // Every child of the canvas is cast to Canvas, so a child of another type
                     // throws here.
                     foreach (Canvas cc in rootCanvas.Children)
@@ -95,9 +95,9 @@ namespace QuaviRo
                         }
                     }
 
-                    if (pot != null && pot.Name != null && pot.Name == "RootCanvas") //found the right element
+                    if (canvas != null && canvas.Name != null && canvas.Name == "RootCanvas") //found the right element
                     {
-                        rootStoryboard = pot.Resources["RootStoryboard"] as Storyboard;
+                        rootStoryboard = canvas.Resources["RootStoryboard"] as Storyboard;
                     }
                 }
 
@@ -120,14 +120,14 @@ namespace QuaviRo
                 //found the right object
                 if (innerStoryboard == null)
                 {
-                    var pot = dp as Canvas;
-                    innerCanvas = pot;
+                    var canvas = dp as Canvas;
+                    innerCanvas = canvas;
 
 
 
-                    if (pot != null && pot.Name != null && pot.Name == "InnerCanvas") //found the right element
+                    if (canvas != null && canvas.Name != null && canvas.Name == "InnerCanvas") //found the right element
                     {
-                        innerStoryboard = pot.Resources["InnerStoryboard"] as Storyboard;
+                        innerStoryboard = canvas.Resources["InnerStoryboard"] as Storyboard;
                     }
                     else //it is a simple canvas, use the trigger to get the story board
                     {
